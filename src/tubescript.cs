@@ -11,10 +11,10 @@ public class tubescript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Debug.Log("Scene " + level + " loaded");
         // Scene names are expected as five characters then a number, such as level3; anything else
         // makes Parse throw.
         level = System.Int32.Parse(SceneManager.GetActiveScene().name.Substring(5));
+        Debug.Log("Scene " + level + " loaded");
         GameObject.Find("LevelText").GetComponent<Text>().text = "Level " + level;
     }
 
