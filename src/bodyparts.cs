@@ -23,7 +23,7 @@ public class bodyparts : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D c)
     {
-		if (c.gameObject.name.Contains("pique"))
+		if (c.gameObject.name.Contains("pique") && transform.parent != null)
 		{
 			Debug.Log(gameObject.name + " triggered " + c.gameObject.name);
             // A zero break force makes the hinge snap on the next physics step, which raises
